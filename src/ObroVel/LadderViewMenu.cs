@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using ObroVel;
 using TelvoTix.Studio;
-using TelvoTix.IDE.Platform;
 using TelvoTix;
 
 namespace ObroVel

@@ -8,7 +8,6 @@ using System.Globalization;
 using WeifenLuo.WinFormsUI.Docking;
 using TelvoTix;
 using TelvoTix.Studio;
-using TelvoTix.IDE.Platform;
 
 namespace ObroVel
 {

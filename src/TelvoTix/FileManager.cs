@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
 using System.Collections.ObjectModel;
+using TelvoTix.Studio;
 
 namespace TelvoTix
 {

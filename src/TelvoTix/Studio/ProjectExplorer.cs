@@ -5,11 +5,9 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.IO;
 using TelvoTix.Studio.Properties;
-using TelvoTix.Studio.AssemblyMapper;
 using WeifenLuo.WinFormsUI.Docking;
 using System.Collections.Generic;
 using TelvoTix.Studio.ObroVel;
-using TelvoTix.ObroVel.NetworkManager;
 
 
 namespace TelvoTix.Studio
@@ -77,6 +75,7 @@ namespace TelvoTix.Studio
             obroVelLadderContextMenuStrip.VisibleChanged += OnNodeContextMenuVisibleChanged;
 
             IDE.OnPlatformChange += OnPlatformChanged;
+            FileManager.OnProjectLoadEnd += OnSetActiveProject;
             FileManager.OnProjectSaveEnd += OnProjectSaveEnd;
             Compiler.OnCompileEnd += OnCompileEnd;
             ConnectionManager.OnConnect += OnPLCConnect;
@@ -840,6 +839,7 @@ namespace TelvoTix.Studio
             {
                 XMLLadderProgram program = FileManager.ActiveProject.LadderLibrary[explorerTreeView.SelectedNode.Text];
                 FileManager.ActiveProject.LadderLibrary.RemoveSubroutine(program);
+                explorerTreeView.SelectedNode.Remove();
             }
 
 
@@ -942,6 +942,7 @@ namespace TelvoTix.Studio
             if (project == null)
                 return;
 
+            projectProperties = new TelvoTixProjectProperties(project);
             string name = "*New TelvoTix Project";
 
             if (!string.IsNullOrEmpty(project.Name))
@@ -1034,7 +1035,7 @@ namespace TelvoTix.Studio
                 {
                     if (!c.Enabled)
                         continue;
-                    if (c.ContactType != (byte)ContactType.SUBROUTINE)
+                    if (c.ContactType != (byte)EnumContactType.SubroutineCall_Contact)
                         continue;
                     // Arg1 of a subroutine contact holds the call tag and the subroutine name
                     // separated by '\n'. Contacts without a separator, or with either part empty,
