@@ -24,16 +24,32 @@ namespace TelvoTix.Tests
         /// </summary>
         public static List<string> Messages = new List<string>();
 
-        static Ui()
+        /// <summary>
+        /// Not a static constructor: the UI thread reads this class's fields, which would wait for
+        /// a running type initializer.
+        /// </summary>
+        static Control Marshal
+        {
+            get
+            {
+                lock (typeof(Ui))
+                    if (marshal == null)
+                        Start();
+                return marshal;
+            }
+        }
+
+        static void Start()
         {
             ManualResetEvent ready = new ManualResetEvent(false);
             Thread thread = new Thread(() =>
             {
-                marshal = new Control();
-                marshal.CreateControl();
+                Control control = new Control();
+                control.CreateControl();
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
                 timer.Tick += (s, e) => AnswerDialog();
                 timer.Start();
+                marshal = control;
                 ready.Set();
                 Application.Run();
             });
@@ -45,12 +61,12 @@ namespace TelvoTix.Tests
 
         public static void Run(Action action)
         {
-            marshal.Invoke(action);
+            Marshal.Invoke(action);
         }
 
         public static T Run<T>(Func<T> func)
         {
-            return (T)marshal.Invoke(func);
+            return (T)Marshal.Invoke(func);
         }
 
         /// <summary>
