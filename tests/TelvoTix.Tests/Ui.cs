@@ -86,6 +86,18 @@ namespace TelvoTix.Tests
         }
 
         /// <summary>
+        /// Queues the file name that answers the next open or save file dialog.
+        /// </summary>
+        public static void AnswerFileDialog(string path)
+        {
+            Answer(form =>
+            {
+                Controls(form).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                Controls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open").PerformClick();
+            });
+        }
+
+        /// <summary>
         /// Pumps the UI thread until the condition holds or the time is up.
         /// </summary>
         public static bool WaitFor(Func<bool> condition, int timeoutMs = 5000)
