@@ -68,6 +68,11 @@ namespace TelvoTix.Studio
 
             new ProjectExplorer().Show(dockPanel);
             new DebugWindow().Show(dockPanel, DockState.DockBottom);
+            // Mono ignores Control.Region, so the auto-hide strip, which spans the panel, goes
+            // behind the docked windows.
+            foreach (Control control in dockPanel.Controls)
+                if (control is AutoHideStripBase)
+                    control.SendToBack();
 
             // A project that cannot be opened leaves none open; a new one takes its place.
             if (!string.IsNullOrEmpty(projectPath))

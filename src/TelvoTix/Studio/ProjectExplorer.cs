@@ -1017,7 +1017,7 @@ namespace TelvoTix.Studio
             counter.Stop();
         }
 
-        private void UpdateLadderSubroutineNodes(XMLLadderProgram ladderProgram)
+        internal void UpdateLadderSubroutineNodes(XMLLadderProgram ladderProgram)
         {
             // Only programs that already have a node under Ladder Programs get call children. Any
             // other call returns without a change.
