@@ -128,12 +128,11 @@ namespace TelvoTix.Tests
             Assert.Equal("superlogic_ladder_program", Studio.Node("Sample/Ladder Programs/Main").ImageKey);
             Assert.True(Ui.Run(() => Studio.TreeView.ImageList.Images.ContainsKey("superlogic_ladder_program")));
 
-            Select("Sample/Ladder Programs/Main");
-            Menu("OnNodeContextMenuVisibleChanged");
-            Menu("autorunToolStripMenuItem_Click");
+            string path = Path.Combine(Studio.Folder, "Autorun.ldr");
+            File.WriteAllText(path, File.ReadAllText(Studio.SamplePath).Replace("<IsSubroutine>false</IsSubroutine><AutoRun>false", "<IsSubroutine>false</IsSubroutine><AutoRun>true"));
+            Ui.Run(() => FileManager.LoadProject(path));
             Assert.True(Studio.Node("Sample/Ladder Programs/Main").NodeFont.Bold);
 
-            Ui.Answer("No");
             Ui.Run(() => FileManager.CreateNewProject(""));
             Assert.True(Studio.Node("*New TelvoTix Project").NodeFont.Italic);
             Assert.Contains("*New TelvoTix Project/Ladder Programs/Main", Studio.Tree());

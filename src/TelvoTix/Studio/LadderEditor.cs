@@ -51,7 +51,8 @@ namespace TelvoTix.Studio
         }
 
         /// <summary>
-        /// An editor already open under the program's name is closed.
+        /// An editor already open under the program's name is closed; with show the new one is
+        /// shown as a document.
         /// </summary>
         public LadderEditor(XMLLadderProgram ladderProgram, bool show = false)
         {
@@ -89,7 +90,7 @@ namespace TelvoTix.Studio
         {
             LadderEditor editor;
             if (!DisplayedDocuments.TryGetValue(ladderProgram.ProgramName, out editor) || editor.ladderProgramFile != ladderProgram)
-                editor = new LadderEditor(ladderProgram);
+                return new LadderEditor(ladderProgram, show);
 
             if (show)
                 editor.Show(MainForm.Instance.dockPanel, DockState.Document);
