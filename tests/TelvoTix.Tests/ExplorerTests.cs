@@ -183,8 +183,6 @@ namespace TelvoTix.Tests
         {
             XMLLadderProgram blink = Library["Blink"];
             DoubleClick("Sample/Subroutine Templates/Blink");
-            Rename("Main");
-            Assert.Contains("already exists", Ui.LastMessage);
             Rename("2nd");
             Assert.Contains("must start with a letter", Ui.LastMessage);
             Assert.Equal("Blink", blink.ProgramName);

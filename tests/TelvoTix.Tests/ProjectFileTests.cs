@@ -122,13 +122,13 @@ namespace TelvoTix.Tests
         [Fact]
         public void SaveAndSaveAsWriteTheProjectThatOpensBackEqual()
         {
-            Studio.OpenSample();
+            string path = Studio.OpenSampleCopy("Save");
             string saved = FileManager.GetXMLText(FileManager.ActiveProject);
             FileManager.SaveRequired = true;
             Assert.True(Ui.Run(() => FileManager.SaveProject()));
             Assert.False(FileManager.SaveRequired);
 
-            string renamed = Path.Combine(Studio.Folder, "Renamed.ldr");
+            string renamed = Path.Combine(Path.GetDirectoryName(path), "Renamed.ldr");
             Ui.AnswerFileDialog(renamed);
             Ui.Answer("Yes");
             Assert.True(Ui.Run(() => FileManager.SaveProject(FileManager.ActiveProject, true)));
@@ -136,25 +136,21 @@ namespace TelvoTix.Tests
 
             Ui.Run(() => FileManager.LoadProject(renamed));
             Assert.Equal(saved.Replace("<Name>Sample</Name>", "<Name>Renamed</Name>"), FileManager.GetXMLText(FileManager.ActiveProject));
-            Studio.OpenSample();
+            Ui.Run(() => FileManager.LoadProject(path));
             Assert.Equal(saved, FileManager.GetXMLText(FileManager.ActiveProject));
         }
 
         [Fact]
         public void FailedSaveKeepsPathNameAndChanges()
         {
-            string folder = Path.Combine(Studio.Folder, "Gone");
-            Directory.CreateDirectory(folder);
-            File.Copy(Studio.SamplePath, Path.Combine(folder, "Sample.ldr"));
-            Assert.NotNull(Studio.Form);
-            Ui.Run(() => FileManager.LoadProject(Path.Combine(folder, "Sample.ldr")));
-            Directory.Delete(folder, true);
+            string path = Studio.OpenSampleCopy("Gone");
+            Directory.Delete(Path.GetDirectoryName(path), true);
             FileManager.SaveRequired = true;
 
             Assert.False(Ui.Run(() => FileManager.SaveProject()));
             Assert.Contains("could not be saved", Ui.LastMessage);
             Assert.Equal("Sample", FileManager.ProjectName);
-            Assert.Equal(Path.Combine(folder, "Sample.ldr"), FileManager.ActiveProjectPath.Replace('\\', '/'));
+            Assert.Equal(path, FileManager.ActiveProjectPath.Replace('\\', '/'));
             Assert.True(FileManager.SaveRequired);
 
             Ui.Answer("No");

@@ -13,7 +13,7 @@ namespace TelvoTix.Tests
     /// </summary>
     static class Studio
     {
-        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "telvotix-tests-" + Guid.NewGuid().ToString("N"));
+        public static readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "telvotix-tests-" + Guid.NewGuid().ToString("N"))).FullName;
         public static readonly string SamplePath = Path.Combine(Folder, "Sample.ldr");
 
         /// <summary>
@@ -29,7 +29,6 @@ namespace TelvoTix.Tests
             {
                 if (form == null)
                 {
-                    Directory.CreateDirectory(Folder);
                     File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Sample.ldr"), SamplePath);
                     Ui.Run(() =>
                     {
@@ -68,6 +67,18 @@ namespace TelvoTix.Tests
                 foreach (TreeNode child in Nodes(node.Nodes))
                     yield return child;
             }
+        }
+
+        /// <summary>
+        /// Opens a copy of the sample project in a folder of its own.
+        /// </summary>
+        public static string OpenSampleCopy(string folder)
+        {
+            string path = Path.Combine(Directory.CreateDirectory(Path.Combine(Folder, folder)).FullName, "Sample.ldr");
+            File.Copy(SamplePath, path, true);
+            if (Form != null)
+                Ui.Run(() => FileManager.LoadProject(path));
+            return path;
         }
 
         /// <summary>

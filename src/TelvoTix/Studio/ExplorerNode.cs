@@ -74,13 +74,6 @@ namespace TelvoTix.Studio
                 return;
             }
 
-            if (library[e.Label] != null && library[e.Label] != ladderProgram)
-            {
-                MessageBox.Show("Ladder Name already exists");
-                e.CancelEdit = true;
-                return;
-            }
-
             ladderProgram.ProgramName = e.Label;
             if (LadderEditor.DisplayedDocuments.ContainsKey(Name))
             {

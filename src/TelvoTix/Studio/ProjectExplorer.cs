@@ -988,6 +988,7 @@ namespace TelvoTix.Studio
                         node.Name = node.Text = prog.ProgramName;
 
                         node.Tag = prog;
+                        node.EnableRename = true;
                         AddNode(categoryNodeLadderPrograms.Name, node);
 
                         UpdateLadderSubroutineNodes(prog);
