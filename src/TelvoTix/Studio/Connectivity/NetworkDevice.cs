@@ -1,8 +1,10 @@
-// SKELETON
 using System.Net;
 
 namespace TelvoTix.Studio.Connectivity.Devices
 {
+    /// <summary>
+    /// A device found by a network scan, and the adapter it was found on.
+    /// </summary>
     public class NetworkDevice
     {
         public IPAddress IPAddress;
