@@ -105,10 +105,12 @@ namespace TelvoTix.Tests
             Form dialog = ShowDialog();
             string unknown = Enumerable.Range(1, 255).First(i => !IDE.Platform.Comms.networkDevices.Values.Any(d => d.ID == i)).ToString();
 
-            Submit(dialog, "0");
-            Assert.Equal("Device ID must be 1 - 255", Ui.LastMessage);
-            Submit(dialog, "300");
-            Assert.Equal("Device ID must be 1 - 255", Ui.LastMessage);
+            foreach (string id in new[] { "0", "300" })
+            {
+                Ui.Messages.Clear();
+                Submit(dialog, id);
+                Assert.Equal("Device ID must be 1 - 255", Ui.LastMessage);
+            }
             Submit(dialog, ObroVel.ConnectionDialog.deviceIDList[0].ToString(), "fast");
             Assert.Equal("Polling frequency must be a numeric value", Ui.LastMessage);
             Submit(dialog, unknown);
@@ -147,8 +149,7 @@ namespace TelvoTix.Tests
         public void DisconnectClosesTheConnectionAndDisablesTheExplorersDeviceItems()
         {
             Connect();
-            Func<bool> deviceItemsEnabled = () => ((ToolStripMenuItem)Studio.Field(ProjectExplorer.Instance, "pLCRunToolStripMenuItem")).Enabled
-                || ((ToolStripMenuItem)Studio.Field(ProjectExplorer.Instance, "startMonitorToolStripMenuItem")).Enabled;
+            Func<bool> deviceItemsEnabled = () => new[] { "pLCRunToolStripMenuItem", "startMonitorToolStripMenuItem" }.Any(n => ((ToolStripMenuItem)Studio.Field(ProjectExplorer.Instance, n)).Enabled);
             Assert.True(Ui.Run(deviceItemsEnabled));
             Menu("disconnectToolStripMenuItem_Click");
             Assert.False(Cm.Connected);
