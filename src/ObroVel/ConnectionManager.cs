@@ -220,6 +220,8 @@ namespace ObroVel
 				TelvoTix.IDE.NotifyUser( TelvoTix.NotifyType.ERROR_MISC , "Unsupported hardware version detected. Update to the latest version of this software." );
 
 			bool success = result == 0;
+			if ( !success )
+				this.deviceIP = null;
 
 			if ( OnConnect != null )
 				OnConnect( success );

@@ -91,6 +91,8 @@ namespace ObroVel
                 this.Address = address;
                 this.Hardware = HWInfo.Default;
                 this.Hardware.HardwareRevision = revision;
+                // The Octo has the full register file; the other models half of it.
+                this.Hardware.REGCount = revision == OctoRevision ? 256 : 128;
                 this.Config.Name = (revision == OctoRevision ? "Octo " : "ObroVel ") + this.ID;
                 this.Files = new Dictionary<FirmwareFile, double[]>
                 {

@@ -55,6 +55,27 @@ namespace TelvoTix.Tests
         }
 
         [Fact]
+        public void LimitsFollowTheConnectedDevice()
+        {
+            Studio.OpenSample();
+            Main.Rungs[1].Contacts[0].Arg1 = "REG:200";
+            ObroVel.ConnectionManager manager = ObroVel.ConnectionManager.Instance;
+            Ui.Run(() =>
+            {
+                manager.SelectedAdapter = manager.NetworkAdapters.Last();
+                IDE.Platform.Comms.ScanNetworkDevices(500);
+            });
+            // The Octo holds 256 registers, the plain ObroVel 128.
+            foreach (bool octo in new[] { true, false })
+            {
+                var device = IDE.Platform.Comms.networkDevices.Values.First(d => !d.BootloaderMode && (d.HWInfo.HardwareRevision == 34610) == octo);
+                Assert.True(Ui.Run(() => manager.Connect(device.IPAddress.ToString())));
+                Assert.Equal(octo, ObroVel.Compiler.Instance.Compile(Main, FileManager.ActiveProject) != null);
+                Ui.Run(() => manager.Disconnect());
+            }
+        }
+
+        [Fact]
         public void NameAndAddressRules()
         {
             Compiler compiler = IDE.Platform.Compiler;

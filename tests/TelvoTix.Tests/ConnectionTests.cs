@@ -127,6 +127,7 @@ namespace TelvoTix.Tests
             NetworkDevice offSubnet = IDE.Platform.Comms.networkDevices.Values.First(d => !OnAdapterSubnet(d.IPAddress));
             Submit(dialog, offSubnet.ID.ToString());
             Assert.True(Ui.Run(() => dialog.Visible));
+            Assert.False(Cm.Connected);
             Ui.Run(() =>
             {
                 ((CheckBox)Studio.Field(dialog, "chkRemoteIP")).Checked = true;
@@ -224,7 +225,7 @@ namespace TelvoTix.Tests
             Assert.True(Ui.WaitFor(() => Cm.CompareProgramChecksum(project.LadderLibrary.Programs[0].Checksum) && Cm.DeviceStatus.MonitorMode));
             Assert.True(Ui.WaitFor(() => { lock (updates) return updates.Count > 0; }));
             ConnectionManager.OnStatusUpdated -= collect;
-            Assert.True(updates[0].ContainsKey(Key(FileType.REG, 255)) && updates[0].ContainsKey(Key(FileType.CW, 79)));
+            Assert.True(updates[0].ContainsKey(Key(FileType.REG, Cm.DeviceHardware.REGCount - 1)) && updates[0].ContainsKey(Key(FileType.CW, 79)));
 
             Menu("monitorToolStripMenuItem_Click");
             Assert.Equal(100, Cm.PollInterval);
