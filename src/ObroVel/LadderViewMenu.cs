@@ -47,6 +47,10 @@ namespace ObroVel
             }
 
             this.ladderView = ladderView;
+
+            ConnectionManager.OnConnect += OnConnectionChanged;
+            ConnectionManager.OnDisconnect += OnConnectionChanged;
+            Disposed += OnDispose;
         }
 
         /// <summary>
@@ -65,6 +69,8 @@ namespace ObroVel
 
         void OnDispose(object sender, EventArgs e)
         {
+            ConnectionManager.OnConnect -= OnConnectionChanged;
+            ConnectionManager.OnDisconnect -= OnConnectionChanged;
         }
 
         /// <summary>

@@ -158,6 +158,32 @@ namespace TelvoTix.Tests
         }
 
         [Fact]
+        public void EditorMenuFollowsTheConnectionAndMonitors()
+        {
+            Disconnect();
+            Studio.OpenSample();
+            LadderEditor editor = Ui.Run(() => LadderEditor.GetLadderEditor(FileManager.ActiveProject.LadderLibrary["Main"], true));
+            object menu = Studio.Field(editor, "ladderViewMenu");
+            ToolStripMenuItem monitor = (ToolStripMenuItem)Studio.Field(menu, "menuItemMonitor");
+
+            Ui.Run(() =>
+            {
+                Cm.SelectedAdapter = Cm.NetworkAdapters.Last();
+                IDE.Platform.Comms.ScanNetworkDevices(500);
+                Cm.Connect(IDE.Platform.Comms.networkDevices.Values.First(d => !d.BootloaderMode && OnAdapterSubnet(d.IPAddress)).IPAddress.ToString());
+            });
+            Assert.True(Ui.Run(() => monitor.Enabled));
+            Ui.Answer("Yes");
+            Ui.Run(() => Studio.Call(menu, "OnMonitorClicked", null, EventArgs.Empty));
+            Assert.True(Cm.Monitoring);
+            Ui.Run(() => Studio.Call(menu, "OnMonitorClicked", null, EventArgs.Empty));
+            Assert.False(Cm.Monitoring);
+
+            Disconnect();
+            Assert.False(Ui.Run(() => monitor.Enabled));
+        }
+
+        [Fact]
         public void RunAndStopSetTheDevicesRunModeAndNeedAConnection()
         {
             Disconnect();
