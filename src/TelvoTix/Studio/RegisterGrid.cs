@@ -106,7 +106,7 @@ namespace TelvoTix.Studio
         /// <summary>
         /// The cell of a register in client coordinates, moved by the scroll position.
         /// </summary>
-        Rectangle CellBounds(int index)
+        protected Rectangle CellBounds(int index)
         {
             return new Rectangle(this.AutoScrollPosition.X + this.headerWidth + (index % this.columnCount) * this.cellSize.Width,
                 this.AutoScrollPosition.Y + (index / this.columnCount + 1) * this.cellSize.Height,
