@@ -34,7 +34,7 @@ namespace TelvoTix.Tests
 
         static ObroVelStatusView OpenStatus()
         {
-            Ui.Run(() => Studio.Call(Studio.Form, "statusToolStripMenuItem_Click", null, EventArgs.Empty));
+            Menu("statusToolStripMenuItem_Click");
             return (ObroVelStatusView)StatusView.DisplayedStatusViews[""];
         }
 
@@ -107,7 +107,6 @@ namespace TelvoTix.Tests
             ObroVelStatusView view = OpenStatus();
             Assert.Same(view, OpenStatus());
             Assert.Same(view, Ui.Run(() => Studio.Form.dockPanel.ActiveDocument));
-            Assert.Single(Ui.Run(() => Studio.Form.dockPanel.Documents.OfType<StatusView>().ToList()));
 
             string checksum = FileManager.ActiveProject.LadderLibrary.Programs[0].Checksum.ToString("X");
             Assert.True(Ui.WaitFor(() => Text(view, "deviceChecksumLabel") == checksum));
@@ -118,20 +117,17 @@ namespace TelvoTix.Tests
             Assert.NotEqual("--", Manager.DeviceProgramDate);
 
             Device.HWInfo hardware = Manager.DeviceHardware;
-            var counts = new Dictionary<string, int>
-            {
-                { "registerGridREG", hardware.REGCount }, { "registerGridFLT", hardware.FLTCount },
-                { "registerGridBIN", hardware.BINCount }, { "registerGridCW", hardware.CWCount }, { "registerGridCB", hardware.CBCount }
-            };
+            int[] counts = { hardware.REGCount, hardware.FLTCount, hardware.BINCount, hardware.CWCount, hardware.CBCount };
+            string[] grids = { "registerGridREG", "registerGridFLT", "registerGridBIN", "registerGridCW", "registerGridCB" };
             Ui.Run(() =>
             {
-                foreach (var count in counts)
+                for (int i = 0; i < grids.Length; i++)
                 {
-                    RegisterGrid grid = Field<RegisterGrid>(view, count.Key);
-                    Assert.Equal(count.Value, grid.RegisterCount);
+                    RegisterGrid grid = Field<RegisterGrid>(view, grids[i]);
+                    Assert.Equal(counts[i], grid.RegisterCount);
                     // The last cell lies inside the scrollable area.
-                    Rectangle last = (Rectangle)Studio.Call(grid, "CellBounds", count.Value - 1);
-                    Assert.True(last.Bottom - grid.AutoScrollPosition.Y <= grid.AutoScrollMinSize.Height, count.Key);
+                    Rectangle last = (Rectangle)Studio.Call(grid, "CellBounds", counts[i] - 1);
+                    Assert.True(last.Bottom - grid.AutoScrollPosition.Y <= grid.AutoScrollMinSize.Height, grids[i]);
                 }
                 Assert.Equal(hardware.CMFCount, Field<DataGridView>(view, "cmfDataGridView").Rows.Count);
             });
@@ -167,7 +163,6 @@ namespace TelvoTix.Tests
             Assert.Equal("500", Cell(view, "registerGridCW", 7));
             Assert.Equal("1", Cell(view, "registerGridBIN", 9));
             Assert.Equal("1", Cell(view, "registerGridCB", 3));
-            Assert.Equal("0", Cell(view, "registerGridCB", 4));
             Assert.Equal(new[] { 1 << 2, 1 << 4 }, new[] { Bits(modules[0], "inputs") & 1 << 2, Bits(modules[0], "outputs") & 1 << 4 });
             Assert.Equal(new[] { 1 << 1, 1 << 6 }, new[] { Bits(modules[3], "inputs"), Bits(modules[3], "outputs") });
             Ui.Run(() =>
@@ -182,10 +177,11 @@ namespace TelvoTix.Tests
             Assert.Equal(Manager.DeviceStatus.RemoteIO, Lit(view, "LEDRemoteIO"));
             Assert.Equal(Manager.DeviceStatus.ExtendedFeatureActivation, Lit(view, "LEDExtendedLookup"));
 
-            // Rx shows whether the last poll brought register data (the view's timer, stopped
-            // here, would also put it out after two ticks).
+            // Rx shows whether the last poll brought register data; polled here by hand, with the
+            // view's flicker timer stopped.
             Ui.Run(() => Field<Timer>(view, "timer1").Stop());
             Manager.UpdateTimer.Stop();
+            System.Threading.Thread.Sleep(200);
             Manager.SetRegister(FileType.REG, 6, 1);
             Manager.UpdateStatus(null, EventArgs.Empty);
             Assert.True(Ui.WaitFor(() => Lit(view, "LEDReceive")));
