@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Collections;
+using System.Runtime.ExceptionServices;
 
 namespace TelvoTix
 {
@@ -20,6 +21,9 @@ namespace TelvoTix
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
                 Application.AddMessageFilter(IDE.keyMessageFilter);
+                // Mono hands an exception raised in an event handler or in OnLoad to
+                // ThreadException; throwing it again lets it leave Application.Run into the catch.
+                Application.ThreadException += (sender, e) => ExceptionDispatchInfo.Capture(e.Exception).Throw();
 
                 //load project via argument
                 if (args.Length != 0)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using ObroVel;
@@ -173,6 +174,24 @@ namespace TelvoTix.Tests
             Assert.Contains(report.Replace('/', '\\').Split('\\').Last(), Ui.LastMessage);
             File.Delete(report);
             File.Delete(backup);
+        }
+
+        [Fact]
+        public void ExceptionInTheRunningStudioReachesTheCrashReport()
+        {
+            // The studio started as a user starts it, with a .prg whose level count is no number.
+            string home = Directory.CreateDirectory(Path.Combine(Studio.Folder, "Home")).FullName;
+            string prg = Path.Combine(home, "Bad.prg");
+            File.WriteAllText(prg, FileManager.LdrE_FileSignature + "\nBad levels\n6\nx\n1\nRung\nNewContact\n");
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TelvoTix.exe") + "\" \"" + prg + "\"") { UseShellExecute = false };
+            start.EnvironmentVariables["HOME"] = home;
+            using (Process studio = Process.Start(start))
+            {
+                string logs = Path.Combine(home, "SuperLogicProErrorLogs");
+                bool reported = Ui.WaitFor(() => Directory.Exists(logs) && Directory.GetFiles(logs, "Crash_Report(*).log").Any(f => File.ReadAllText(f).Contains("ERROR: Input string was not in a correct format")), 30000);
+                studio.Kill();
+                Assert.True(reported);
+            }
         }
     }
 }
