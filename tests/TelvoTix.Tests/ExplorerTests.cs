@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -157,6 +158,7 @@ namespace TelvoTix.Tests
             LadderEditor editor = LadderEditor.DisplayedDocuments["Pulse"];
             Assert.Same(Library["Pulse"], editor.ladderProgramFile);
             Assert.True(Ui.Run(() => editor.Visible));
+            Assert.EndsWith("Sample*", Ui.Run(() => Studio.Form.Text));
         }
 
         [Fact]
@@ -205,10 +207,12 @@ namespace TelvoTix.Tests
             Menu("deleteToolStripMenuItem_Click");
             Assert.Equal("Permanently delete this file?", Ui.LastMessage);
             Assert.NotNull(Library["Blink"]);
+            Assert.False(FileManager.SaveRequired);
 
             Ui.Answer("Yes");
             Menu("deleteToolStripMenuItem_Click");
             Assert.Null(Library["Blink"]);
+            Assert.True(FileManager.SaveRequired);
             Assert.DoesNotContain("Sample/Subroutine Templates/Blink", Studio.Tree());
             Assert.DoesNotContain("Sample/Ladder Programs/Main/Blink", Studio.Tree());
         }
@@ -234,6 +238,15 @@ namespace TelvoTix.Tests
             Ui.Run(() => grid.Rows[0].Cells[1].Value = "IN:1");
             Assert.Equal("IN:1", FileManager.ActiveProject.TagDB.TagList.Single().Address);
             Assert.True(FileManager.SaveRequired);
+
+            // The Delete key on a selected row, as the grid handles it.
+            Ui.Run(() => { grid.Rows[0].Selected = true; Studio.Call(grid, "ProcessDeleteKey", Keys.Delete); });
+            Assert.Empty(FileManager.ActiveProject.TagDB.TagList);
+
+            // Opening a project closes the editor; the project opened keeps its tags.
+            Reload();
+            Assert.Single(FileManager.ActiveProject.TagDB.TagList);
+            Assert.False(FileManager.SaveRequired);
         }
 
         [Fact]
@@ -252,7 +265,12 @@ namespace TelvoTix.Tests
         {
             XMLContact contact = Library["Main"].Rungs[1].Contacts[0];
             contact.Arg1 = "REG:9999";
-            Select("Sample/Ladder Programs/Main");
+            // A right-click on Main straight after a subroutine was selected sets its menu up for Main.
+            Select("Sample/Subroutine Templates/Blink");
+            Rectangle main = Ui.Run(() => Studio.Node("Sample/Ladder Programs/Main").Bounds);
+            Call(Explorer, "OnTreeViewMouseDown", Studio.TreeView, new MouseEventArgs(MouseButtons.Right, 1, main.X + 2, main.Y + 2, 0));
+            Call(Explorer, "OnNodeContextMenuVisibleChanged", null, EventArgs.Empty);
+            Assert.True(Ui.Run(() => ((ToolStripItem)Studio.Field(Explorer, "toolStripMenuItem3")).Enabled));
             Menu("compileToolStripMenuItem_Click");
 
             ListView messages = List(DebugWindow.Instance, "messageListView");
@@ -293,6 +311,7 @@ namespace TelvoTix.Tests
             Assert.Contains("Sample/Subroutine Templates/Pulse", Studio.Tree());
             Assert.Same(Library["Pulse"], LadderEditor.DisplayedDocuments["Pulse"].ladderProgramFile);
             Assert.True(Ui.Run(() => window.IsDisposed));
+            Assert.True(FileManager.SaveRequired);
         }
 
         [Fact]
@@ -308,6 +327,7 @@ namespace TelvoTix.Tests
             Menu("importToolStripMenuItem_Click");
 
             Assert.True(Library["Legacy"].IsSubroutine);
+            Assert.True(FileManager.SaveRequired);
             Assert.Contains("Sample/Subroutine Templates/Legacy", Studio.Tree());
             LadderEditor editor = LadderEditor.DisplayedDocuments["Legacy"];
             Assert.Contains("|1|NO_Contact|IN:1|REG:4|REG:1|REG:2|note", Rows(List(editor, "rungListView")));

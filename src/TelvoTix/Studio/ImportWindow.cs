@@ -138,6 +138,7 @@ namespace TelvoTix.Studio
                         return;
                 }
                 FileManager.ActiveProject.LadderLibrary.AddLadderProgram(ladder);
+                FileManager.SaveRequired = true;
 
                 string nodeName;
                 ExplorerNode node;

@@ -226,6 +226,12 @@ namespace TelvoTix.Studio
 
             lastMousePosition = e.Location;
 
+            // A right-click selects the node under the pointer before its context menu opens, so
+            // the menu is set up for that node.
+            TreeNode pointedNode = explorerTreeView.GetNodeAt(e.Location);
+            if (e.Button == MouseButtons.Right && pointedNode != null)
+                explorerTreeView.SelectedNode = pointedNode;
+
             // Double-clicks on subroutine nodes are handled here on mouse-down with at least two
             // clicks.
             if (e.Button == MouseButtons.Left && explorerTreeView.SelectedNode != null &&
@@ -604,6 +610,7 @@ namespace TelvoTix.Studio
             // The program is added to the library before its node, so handlers that look up
             // LadderLibrary by node Text find it.
             FileManager.ActiveProject.LadderLibrary.AddLadderProgram(ed.ladderProgramFile);
+            FileManager.SaveRequired = true;
 
             Instance.AddNode(categoryNodeSubroutines.Name, node);
             ed.Show(MainForm.Instance.dockPanel, DockState.Document);
@@ -649,6 +656,7 @@ namespace TelvoTix.Studio
             node.Tag = ed.ladderProgramFile;
             node.EnableRename = true;
             FileManager.ActiveProject.LadderLibrary.AddLadderProgram(ed.ladderProgramFile);
+            FileManager.SaveRequired = true;
 
             Instance.AddNode(categoryNodeLadderPrograms.Name, node);
             ed.Show(MainForm.Instance.dockPanel, DockState.Document);
@@ -736,6 +744,7 @@ namespace TelvoTix.Studio
                     node = new ExplorerNode("superlogic_ladder_program", Resources.LadderFile, null);
                     category = categoryNodeLadderPrograms;
                 }
+                FileManager.SaveRequired = true;
                 
                 node.Name = node.Text = loadedProgram.ProgramName;
                 node.Tag = loadedProgram;
@@ -814,6 +823,7 @@ namespace TelvoTix.Studio
             Instance.AddNode((isSubroutine) ? (categoryNodeSubroutines.Name) : (categoryNodeLadderPrograms.Name), node);
             // Call lists are rebuilt after the copy is added.
             FileManager.ActiveProject.LadderLibrary.AddLadderProgram(copy);
+            FileManager.SaveRequired = true;
 
             foreach (XMLLadderProgram prog in FileManager.ActiveProject.LadderLibrary.Programs)
                 UpdateLadderSubroutineNodes(prog);
@@ -839,6 +849,7 @@ namespace TelvoTix.Studio
             {
                 XMLLadderProgram program = FileManager.ActiveProject.LadderLibrary[explorerTreeView.SelectedNode.Text];
                 FileManager.ActiveProject.LadderLibrary.RemoveSubroutine(program);
+                FileManager.SaveRequired = true;
                 explorerTreeView.SelectedNode.Remove();
             }
 

@@ -34,7 +34,8 @@ namespace TelvoTix.Studio
 
             // Hooked after the rows are filled, so opening the editor changes nothing.
             tagGridView.CellValueChanged += OnTagsChanged;
-            tagGridView.UserDeletedRow += OnTagsChanged;
+            // Mono raises no UserDeletedRow when a row is deleted.
+            tagGridView.RowsRemoved += OnTagRowsRemoved;
 
             DisplayedTagEditors[""] = this;
         }
@@ -52,6 +53,14 @@ namespace TelvoTix.Studio
             FileManager.SaveRequired = true;
         }
 
+        private void OnTagRowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
+        {
+            // Mono takes the row for new entries, always the last, away and back while it binds
+            // the grid; that is no deleted tag.
+            if (e.RowIndex < tagGridView.Rows.Count)
+                OnTagsChanged(sender, e);
+        }
+
         /// <summary>
         /// The editor belongs to the project that was active, so it closes.
         /// </summary>
@@ -63,6 +72,8 @@ namespace TelvoTix.Studio
 
         protected override void Dispose(bool disposing)
         {
+            // Disposing the grid removes its rows; that is no edit of the project.
+            tagGridView.RowsRemoved -= OnTagRowsRemoved;
             if (DisplayedTagEditors.ContainsKey("") && DisplayedTagEditors[""] == this)
                 DisplayedTagEditors.Remove("");
 
