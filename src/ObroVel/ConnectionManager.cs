@@ -205,6 +205,7 @@ namespace ObroVel
 
 			if ( selectedAdapter == null )
 			{
+				this.deviceIP = null;
 				TelvoTix.IDE.LockEnvironment( false , this );
 				return false;
 			}
@@ -220,8 +221,12 @@ namespace ObroVel
 				TelvoTix.IDE.NotifyUser( TelvoTix.NotifyType.ERROR_MISC , "Unsupported hardware version detected. Update to the latest version of this software." );
 
 			bool success = result == 0;
+			// A failed attempt leaves no target, and no poll of an earlier connection goes on.
 			if ( !success )
+			{
+				this.UpdateTimer.Stop();
 				this.deviceIP = null;
+			}
 
 			if ( OnConnect != null )
 				OnConnect( success );
@@ -646,11 +651,10 @@ namespace ObroVel
 					endAddress = this.deviceStatus.updates[ index++ ];
 
 					FileType fileType2;
-					// A file type with no application mapping is skipped, but its payload bytes
-					// are not consumed. The next record would then be read from the middle of that
-					// payload.
-					if ( !Device.applicationFileTypes.TryGetValue( fileType , out fileType2 ) )
-						continue;
+					// A file type with no application mapping, such as a runtime exception, keys no
+					// register, but its payload is still read below, so the next record starts
+					// after it.
+					Device.applicationFileTypes.TryGetValue( fileType , out fileType2 );
 
 					// The register key packs the application file type into bits 8 and up and the
 					// end address into the low byte. For example, a type value of 3 with end
@@ -821,11 +825,16 @@ namespace ObroVel
 			int size = Marshal.SizeOf( obj );
 
 			IntPtr ptr = Marshal.AllocHGlobal( size );
-			Marshal.Copy( buffer , bufferIndex , ptr , size );
+			try
+			{
+				Marshal.Copy( buffer , bufferIndex , ptr , size );
 
-			obj = (T) Marshal.PtrToStructure( ptr , obj.GetType() );
-
-			Marshal.FreeHGlobal( ptr );
+				obj = (T) Marshal.PtrToStructure( ptr , obj.GetType() );
+			}
+			finally
+			{
+				Marshal.FreeHGlobal( ptr );
+			}
 			bufferIndex += size;
 		}
 

@@ -63,7 +63,7 @@ namespace ObroVel
             menuItemMonitor.Enabled = ConnectionManager.Instance.Connected;
             menuItemRun.Enabled = ConnectionManager.Instance.Connected;
             menuItemStatus.Enabled = ConnectionManager.Instance.Connected;
-            menuItemCompile.Enabled = !ConnectionManager.Instance.Monitoring;
+            menuItemCompile.Enabled = !ConnectionManager.Instance.Monitoring && !this.ladderView.ladderProgramFile.IsSubroutine;
             base.OnVisibleChanged(e);
         }
 
@@ -91,8 +91,8 @@ namespace ObroVel
         void OnMonitoringChanged(bool result)
         {
             menuItemMonitor.Text = ConnectionManager.Instance.Monitoring ? "Stop Monitor" : "Start Monitor";
-            // Compile stays disabled while monitoring is active.
-            menuItemCompile.Enabled = !ConnectionManager.Instance.Monitoring;
+            // Compile stays disabled while monitoring is active, and for a subroutine file.
+            menuItemCompile.Enabled = !ConnectionManager.Instance.Monitoring && !this.ladderView.ladderProgramFile.IsSubroutine;
         }
 
         void OnMonitorClicked(object sender, System.EventArgs e)

@@ -183,10 +183,8 @@ namespace ObroVel
 
         void OnObroVelConnectionChanged(bool result)
         {
-            // Only a successful connect refreshes the labels. Disconnect events arrive with false
-            // and leave the display as it is.
-            if (!result) return;
-
+            // Every connect, disconnect and failed connect refreshes the labels; without a
+            // connection they read "--".
             this.ClearStatus();
             // Connection events may be raised off the UI thread, so the controls are updated
             // through Invoke.

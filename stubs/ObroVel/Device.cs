@@ -62,7 +62,7 @@ namespace ObroVel
             { FirmwareFile.IN, FileType.IN }, { FirmwareFile.OUT, FileType.OUT }, { FirmwareFile.BIN, FileType.BIN },
             { FirmwareFile.CB, FileType.CB }, { FirmwareFile.REG, FileType.REG }, { FirmwareFile.CW, FileType.CW },
             { FirmwareFile.FLT, FileType.FLT }, { FirmwareFile.TMR, FileType.TMR }, { FirmwareFile.CNT, FileType.CNT },
-            { FirmwareFile.TMRpreset, FileType.TMR }, { FirmwareFile.CNTpreset, FileType.CNT }, { FirmwareFile.EXCEPTION, FileType.CW }
+            { FirmwareFile.TMRpreset, FileType.TMR }, { FirmwareFile.CNTpreset, FileType.CNT }
         };
 
         const ushort OctoRevision = 34610;

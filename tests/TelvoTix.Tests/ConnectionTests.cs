@@ -117,6 +117,20 @@ namespace TelvoTix.Tests
             Assert.False(Cm.Connected);
             Assert.True(Ui.Run(() => dialog.Visible));
             Ui.Run(() => dialog.Close());
+
+            // A failed connect leaves no connection: with no adapter, or to an address that no
+            // device has while connected, after which nothing polls on.
+            Connect();
+            IPAddress target = IPAddress.Parse(Cm.ConnectionTarget), adapter = Cm.SelectedAdapter;
+            Ui.Messages.Clear();
+            Assert.False(Ui.Run(() => Cm.Connect("10.9.9.9")));
+            Assert.False(Cm.Connected);
+            Thread.Sleep(500);
+            Assert.Empty(Ui.Messages);
+            Cm.SelectedAdapter = null;
+            Assert.False(Ui.Run(() => Cm.Connect(target.ToString())));
+            Assert.False(Cm.Connected);
+            Cm.SelectedAdapter = adapter;
         }
 
         [Fact]
