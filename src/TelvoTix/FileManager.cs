@@ -116,6 +116,7 @@ namespace TelvoTix
             // Dereferences ActiveProject directly, so a project must be active even when a
             // different project is passed in.
             string oldFilePath = ActiveProject.FilePath;
+            string oldName = project.Name;
             string newFilePath = ActiveProject.FilePath;
 
             if (newProjectPath || string.IsNullOrEmpty(ActiveProjectPath))
@@ -187,7 +188,7 @@ namespace TelvoTix
             else
             {
                 project.FilePath = oldFilePath;
-                project.Name = Path.GetFileNameWithoutExtension(oldFilePath);
+                project.Name = oldName;
             }
 
             if (OnProjectSaveEnd != null)
@@ -300,7 +301,7 @@ namespace TelvoTix
             if (success && OnProjectLoadEnd != null)
                 OnProjectLoadEnd(newProject, logMessages);
 
-            return true;
+            return success;
         }
         /// <summary>
         /// With setAsActive false, nothing is disposed and no load events fire; the project is only
@@ -842,16 +843,15 @@ namespace TelvoTix
             {
                 line = line.Remove(0, 1);
 
-                // A lone quote character leaves an empty string after the Remove, and Last() then
-                // throws. End of file inside a quoted value also throws, because the line becomes
-                // null.
-                while (line.Last() != '"')
+                // A lone quote character leaves an empty string after the Remove, which is joined
+                // with the next lines too. End of file inside a quoted value ends the join.
+                while (!line.EndsWith("\"") && reader.Peek() >= 0)
                 {
                     line += reader.ReadLine();
                     lineCount++;
                 }
 
-                if (line.Last() == '"')
+                if (line.EndsWith("\""))
                     line = line.Remove(line.Length - 1);
             }
 

@@ -63,11 +63,10 @@ namespace TelvoTix
             switch (col)
             {
                 case 0:
-                    // IP column: the address bytes are read as a machine-endian UInt32, so on
-                    // little-endian machines the order follows the last octet first. Non-IPv4 text
-                    // throws.
-                    long ipX = BitConverter.ToUInt32(System.Net.IPAddress.Parse(((ListViewItem)x).SubItems[col].Text).GetAddressBytes(), 0);
-                    long ipY = BitConverter.ToUInt32(System.Net.IPAddress.Parse(((ListViewItem)y).SubItems[col].Text).GetAddressBytes(), 0);
+                    // IP column: the address bytes are read in network order, so the first octet
+                    // weighs most. Non-IPv4 text throws.
+                    long ipX = (uint)System.Net.IPAddress.NetworkToHostOrder(BitConverter.ToInt32(System.Net.IPAddress.Parse(((ListViewItem)x).SubItems[col].Text).GetAddressBytes(), 0));
+                    long ipY = (uint)System.Net.IPAddress.NetworkToHostOrder(BitConverter.ToInt32(System.Net.IPAddress.Parse(((ListViewItem)y).SubItems[col].Text).GetAddressBytes(), 0));
 
                     // Descending order negates the ascending result; the same applies in each
                     // branch below.
@@ -106,12 +105,11 @@ namespace TelvoTix
     {
         /// <summary>
         /// Returns the first index where y occurs in x, or -1. Each pass keeps only the offsets
-        /// that still match byte i of y. If y is longer than x, Range gets a negative count and
-        /// throws.
+        /// that still match byte i of y.
         /// </summary>
         public static int StartingIndex<T>(this byte[] x, byte[] y)
         {
-            var indexes = Enumerable.Range(0, x.Length - y.Length + 1);
+            var indexes = Enumerable.Range(0, Math.Max(0, x.Length - y.Length + 1));
 
             for (int i = 0; i < y.Length; i++)
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using ObroVel;
 using Xunit;
 
@@ -98,6 +99,12 @@ namespace TelvoTix.Tests
             Assert.Equal("CNT:4.PR", contacts[4].Destination);
             Assert.Equal("OUT:1", contacts[5].Destination);
             Assert.Equal(2, messages.Count(m => m.type == CompileMsg.ERROR));
+
+            // A quoted comment still open at the end of the file ends the import.
+            File.WriteAllText(path, FileManager.LdrE_FileSignature + "\nOpen\n1\n1\n1\n\"Comment\nnever closed\n");
+            Task<XMLLadderProgram> open = Task.Run(() => FileManager.LoadLegacyLadder(path, new List<DebugLocator>()));
+            Assert.True(open.Wait(5000));
+            Assert.Equal("Commentnever closed", open.Result.Rungs.Single().Comment);
         }
 
         [Fact]
@@ -114,7 +121,7 @@ namespace TelvoTix.Tests
             Assert.Contains("invalid format", Ui.LastMessage);
             Assert.False(Ui.Run(() => FileManager.LoadProject(Path.Combine(Studio.Folder, "Missing.ldr"))));
             Assert.Contains("Missing.ldr", Ui.LastMessage);
-            Ui.Run(() => FileManager.LoadProject(malformed));
+            Assert.False(Ui.Run(() => FileManager.LoadProject(malformed)));
             Assert.Contains("could not be opened", Ui.LastMessage);
 
             Assert.Same(before, FileManager.ActiveProject);

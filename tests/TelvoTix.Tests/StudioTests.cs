@@ -49,12 +49,12 @@ namespace TelvoTix.Tests
         }
 
         [Fact]
-        public void DeviceListComparerOrdersAddressesByTheirMachineEndianValue()
+        public void DeviceListComparerOrdersAddressesNumerically()
         {
             IComparer ascending = new DevListViewItemComparer();
-            // Little-endian: the last octet weighs most, so 9.0.0.2 comes after 10.0.0.1.
-            Assert.Equal(1, ascending.Compare(Item("9.0.0.2"), Item("10.0.0.1")));
-            Assert.Equal(-1, new DevListViewItemComparer(0, false).Compare(Item("9.0.0.2"), Item("10.0.0.1")));
+            // The first octet weighs most, so 9.0.0.2 comes before 10.0.0.1.
+            Assert.Equal(-1, ascending.Compare(Item("9.0.0.2"), Item("10.0.0.1")));
+            Assert.Equal(1, new DevListViewItemComparer(0, false).Compare(Item("9.0.0.2"), Item("10.0.0.1")));
             Assert.True(new DevListViewItemComparer(1, true).Compare(Item("", "Alpha"), Item("", "Beta")) < 0);
             Assert.Throws<FormatException>(() => ascending.Compare(Item("host"), Item("10.0.0.1")));
         }
@@ -72,7 +72,7 @@ namespace TelvoTix.Tests
             byte[] data = { 1, 2, 3, 1, 2, 3 };
             Assert.Equal(1, data.StartingIndex<byte>(new byte[] { 2, 3 }));
             Assert.Equal(-1, data.StartingIndex<byte>(new byte[] { 3, 2 }));
-            Assert.Throws<ArgumentOutOfRangeException>(() => new byte[] { 1 }.StartingIndex<byte>(new byte[] { 1, 2, 3 }));
+            Assert.Equal(-1, new byte[] { 1 }.StartingIndex<byte>(new byte[] { 1, 2, 3 }));
         }
     }
 }
