@@ -200,7 +200,21 @@ namespace TelvoTix.Tests
         }
 
         [Fact]
-        public void DeleteSubroutineAsksAndRebuildsCallLists()
+        public void CopyAddsACopyOfTheSelectedProgram()
+        {
+            Select("Sample/Ladder Programs");
+            Menu("copyToolStripMenuItem_Click");
+            Assert.Single(Library.Programs);
+
+            Select("Sample/Ladder Programs/Main");
+            Menu("copyToolStripMenuItem_Click");
+            Assert.Equal(Library["Main"].Rungs.Length, Library.Programs.Single(p => p.ProgramName == "Main(Copy1)").Rungs.Length);
+            Assert.Contains("Sample/Ladder Programs/Main(Copy1)", Studio.Tree());
+            Assert.True(FileManager.SaveRequired);
+        }
+
+        [Fact]
+        public void DeleteProgramOrSubroutineAsksAndRebuildsCallLists()
         {
             Select("Sample/Subroutine Templates/Blink");
             Ui.Answer("No");
@@ -215,6 +229,12 @@ namespace TelvoTix.Tests
             Assert.True(FileManager.SaveRequired);
             Assert.DoesNotContain("Sample/Subroutine Templates/Blink", Studio.Tree());
             Assert.DoesNotContain("Sample/Ladder Programs/Main/Blink", Studio.Tree());
+
+            Select("Sample/Ladder Programs/Main");
+            Ui.Answer("Yes");
+            Menu("deleteToolStripMenuItem_Click");
+            Assert.Empty(Library.Programs);
+            Assert.DoesNotContain("Sample/Ladder Programs/Main", Studio.Tree());
         }
 
         [Fact]

@@ -170,7 +170,7 @@ namespace TelvoTix.Studio
             startMonitorToolStripMenuItem.Tag = true;
 
             if (!IDE.Platform.ConnectionManager.Connected)
-                softPLCToolStripMenuItem.Enabled = false;
+                softPLCToolStripMenuItem.Enabled = toolStripMenuItem5.Enabled = false;
 
 
             // A ladder program is looked up by node Text in LadderLibrary. Its AutoRun flag and
@@ -768,11 +768,11 @@ namespace TelvoTix.Studio
             if (explorerTreeView.SelectedNode == null)
                 return;
             bool isSubroutine;
-            if (explorerTreeView.SelectedNode == categoryNodeLadderPrograms)
+            if (explorerTreeView.SelectedNode.Parent == categoryNodeLadderPrograms)
             {
                 isSubroutine = false;
             }
-            else if (explorerTreeView.SelectedNode == categoryNodeSubroutines)
+            else if (explorerTreeView.SelectedNode.Parent == categoryNodeSubroutines)
             {
                 isSubroutine = true;
             }
@@ -785,22 +785,19 @@ namespace TelvoTix.Studio
             // Text must match a LadderLibrary entry.
             XMLLadderProgram copy = FileManager.ActiveProject.LadderLibrary[explorerTreeView.SelectedNode.Text].Copy();
 
-            int copyIdx = 1;
-            foreach (XMLLadderProgram prog in list)
-            {
-                // copyIdx grows while a "(CopyN)" name already exists, compared
-                // case-insensitively. For example, with "Main(Copy1)" present the new name is
-                // "Main(Copy2)". Names are checked in list order, so a gap skipped earlier is not
-                // revisited.
-                if (string.Compare(prog.ProgramName, copy.ProgramName + "(Copy" + copyIdx + ")", true) == 0) copyIdx++;
-            }
-
+            // A copy of a copy drops its "(CopyN)" suffix first, so copying "Main(Copy1)" is
+            // numbered like copying "Main".
             int lastIdxOfCopy = copy.ProgramName.LastIndexOf("(Copy");
             if (lastIdxOfCopy > 0 && copy.ProgramName.Last() == ')')
             {
-                // string.Remove returns a new string, and its result is not assigned here.
-                copy.ProgramName.Remove(lastIdxOfCopy, copy.ProgramName.Length - lastIdxOfCopy - 1);
+                copy.ProgramName = copy.ProgramName.Remove(lastIdxOfCopy);
             }
+
+            int copyIdx = 1;
+            // copyIdx grows while a "(CopyN)" name already exists, compared case-insensitively.
+            // For example, with "Main(Copy1)" present the new name is "Main(Copy2)".
+            while (list.Any(prog => string.Compare(prog.ProgramName, copy.ProgramName + "(Copy" + copyIdx + ")", true) == 0))
+                copyIdx++;
 
 
 
@@ -839,11 +836,13 @@ namespace TelvoTix.Studio
             {
                 return;
             }
-            // Nothing is removed when the Ladder Programs category itself is selected. Only
-            // subroutine children are removed from the library.
-            if (explorerTreeView.SelectedNode == categoryNodeLadderPrograms)
+            // Ladder program and subroutine children are removed from the library and the tree;
+            // nothing is removed when a category itself is selected.
+            if (explorerTreeView.SelectedNode.Parent == categoryNodeLadderPrograms)
             {
-                
+                FileManager.ActiveProject.LadderLibrary.RemoveLadderProgram(explorerTreeView.SelectedNode.Text);
+                FileManager.SaveRequired = true;
+                explorerTreeView.SelectedNode.Remove();
             }
             else if (explorerTreeView?.SelectedNode?.Parent == categoryNodeSubroutines)
             {
