@@ -164,7 +164,7 @@ namespace ObroVel
             Close();
         }
 
-        private void RefactorDeviceIPAddress()
+        private void ComputeDeviceIPAddress()
         {
             byte[] bytes = IDE.Platform.ConnectionManager.SelectedAdapter.GetAddressBytes();
             bytes[3] = (byte)deviceID;
@@ -220,7 +220,7 @@ namespace ObroVel
                     return;
                 }
             }
-            RefactorDeviceIPAddress();
+            ComputeDeviceIPAddress();
             SaveConnectionConfig();
 
         }

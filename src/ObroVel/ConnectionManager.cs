@@ -650,16 +650,16 @@ namespace ObroVel
 					fileType = (Device.FirmwareFile) this.deviceStatus.updates[ index++ ];
 					endAddress = this.deviceStatus.updates[ index++ ];
 
-					FileType fileType2;
+					FileType applicationFileType;
 					// A file type with no application mapping, such as a runtime exception, keys no
 					// register, but its payload is still read below, so the next record starts
 					// after it.
-					Device.applicationFileTypes.TryGetValue( fileType , out fileType2 );
+					Device.applicationFileTypes.TryGetValue( fileType , out applicationFileType );
 
 					// The register key packs the application file type into bits 8 and up and the
 					// end address into the low byte. For example, a type value of 3 with end
 					// address 0x10 gives 0x0310.
-					address = ( (UInt32) ( (byte) fileType2 ) ) << 8 | endAddress;
+					address = ( (UInt32) ( (byte) applicationFileType ) ) << 8 | endAddress;
 
 					switch ( fileType )
 					{

@@ -133,11 +133,11 @@ namespace ObroVel
                 ConnectionManager.Instance.SetRegister(FileType.FLT, args.index, newValue);
         }
 
-        private void OnValueChangedBIN(object sender, RegisterValueEventArgs argse)
+        private void OnValueChangedBIN(object sender, RegisterValueEventArgs args)
         {
             // Any text other than exactly "0" sets the bit to 1.
-            int newValue = (argse.value != "0") ? 1 : 0;
-            ConnectionManager.Instance.SetRegister(FileType.BIN, argse.index, newValue);
+            int newValue = (args.value != "0") ? 1 : 0;
+            ConnectionManager.Instance.SetRegister(FileType.BIN, args.index, newValue);
         }
 
         private void OnValueChangedCW(object sender, RegisterValueEventArgs args)

@@ -713,22 +713,22 @@ namespace TelvoTix
                                     contact.Source = isFirstScan ? "FIRST SCAN" : contact.BitAddress;
                                     break;
                                 case EnumContactType.Compare_Contact:
-                                    string[] addressParts10;
-                                    IDE.Platform.Compiler.ParsePrimitiveAddress(null, contact.Arg1, out addressParts10);
+                                    string[] addressParts;
+                                    IDE.Platform.Compiler.ParsePrimitiveAddress(null, contact.Arg1, out addressParts);
                                     FileType type; //set if Timer access on CMP Component
                                     // Timer and counter addresses in compare arguments are
                                     // rewritten to the accumulator attribute, in the form
                                     // FILE:index.AC.
-                                    if (addressParts10.Length >= 3 && Enum.TryParse(addressParts10[1], true, out type))
+                                    if (addressParts.Length >= 3 && Enum.TryParse(addressParts[1], true, out type))
                                     {
                                         if (type == FileType.TMR || type == FileType.CNT)
-                                            contact.Arg1 = addressParts10[1] + ":" + addressParts10[2] + "." + FileAttribute.AC;
+                                            contact.Arg1 = addressParts[1] + ":" + addressParts[2] + "." + FileAttribute.AC;
                                     }
-                                    IDE.Platform.Compiler.ParsePrimitiveAddress(null, contact.Arg2, out addressParts10);
-                                    if (addressParts10.Length >= 3 && Enum.TryParse(addressParts10[1], true, out type))
+                                    IDE.Platform.Compiler.ParsePrimitiveAddress(null, contact.Arg2, out addressParts);
+                                    if (addressParts.Length >= 3 && Enum.TryParse(addressParts[1], true, out type))
                                     {
                                         if (type == FileType.TMR || type == FileType.CNT)
-                                            contact.Arg2 = addressParts10[1] + ":" + addressParts10[2] + "." + FileAttribute.AC;
+                                            contact.Arg2 = addressParts[1] + ":" + addressParts[2] + "." + FileAttribute.AC;
                                     }
 
                                     break;
@@ -742,19 +742,19 @@ namespace TelvoTix
                                     break;
                                 case EnumContactType.Move_Contact:
                                     {
-                                        string[] addressParts9;
-                                        IDE.Platform.Compiler.ParsePrimitiveAddress(null, contact.Source, out addressParts9);
-                                        FileType type2; //set if Timer access on CMP Component
-                                        if (addressParts9.Length >= 3 && Enum.TryParse(addressParts9[1], true, out type2))
+                                        string[] moveAddressParts;
+                                        IDE.Platform.Compiler.ParsePrimitiveAddress(null, contact.Source, out moveAddressParts);
+                                        FileType moveType; //set if Timer access on CMP Component
+                                        if (moveAddressParts.Length >= 3 && Enum.TryParse(moveAddressParts[1], true, out moveType))
                                         {
-                                            if (type2 == FileType.TMR || type2 == FileType.CNT)
-                                                contact.Source = addressParts9[1] + ":" + addressParts9[2] + "." + FileAttribute.AC;
+                                            if (moveType == FileType.TMR || moveType == FileType.CNT)
+                                                contact.Source = moveAddressParts[1] + ":" + moveAddressParts[2] + "." + FileAttribute.AC;
                                         }
-                                        IDE.Platform.Compiler.ParsePrimitiveAddress(null, contact.Destination, out addressParts9);
-                                        if (addressParts9.Length >= 3 && Enum.TryParse(addressParts9[1], true, out type2))
+                                        IDE.Platform.Compiler.ParsePrimitiveAddress(null, contact.Destination, out moveAddressParts);
+                                        if (moveAddressParts.Length >= 3 && Enum.TryParse(moveAddressParts[1], true, out moveType))
                                         {
-                                            if (type2 == FileType.TMR || type2 == FileType.CNT)
-                                                contact.Destination = addressParts9[1] + ":" + addressParts9[2] + "." + FileAttribute.PR;
+                                            if (moveType == FileType.TMR || moveType == FileType.CNT)
+                                                contact.Destination = moveAddressParts[1] + ":" + moveAddressParts[2] + "." + FileAttribute.PR;
                                         }
 
                                         break;

@@ -106,13 +106,13 @@ namespace TelvoTix.Studio
                     }
 
                     // The first column is left blank because it holds only the icon.
-                    ListViewItem itItem = new ListViewItem(new string[] { "", item.contactData.ToString(), item.ToString() });
+                    ListViewItem logItem = new ListViewItem(new string[] { "", item.contactData.ToString(), item.ToString() });
                     // The enum value is used directly as an index into DebugWindow.ImageList, so
                     // their order must match.
-                    itItem.ImageIndex = (int)img;
-                    itItem.Tag = item;
+                    logItem.ImageIndex = (int)img;
+                    logItem.Tag = item;
 
-                    importLogListView.Items.Add(itItem);
+                    importLogListView.Items.Add(logItem);
                 }
             }
 
