@@ -667,7 +667,7 @@ namespace ObroVel
 						{
 							byte @in = 0;
 							ConvertBytes( ref @in , this.deviceStatus.updates , ref index );
-							Console.WriteLine( "UPDATE: " + fileType + ":" + endAddress + "-" + (int) ( endAddress + sizeof( byte ) * 8 - 1 ) + " = " + Convert.ToString( @in , 2 ) );
+							Console.WriteLine( "UPDATE: " + fileType + ":" + endAddress + "-" + ( endAddress + sizeof( byte ) * 8 - 1 ) + " = " + Convert.ToString( @in , 2 ) );
 
 							// Each payload bit becomes its own boolean register at consecutive
 							// keys. Bit 0 goes to address, bit 7 goes to address + 7.
@@ -679,7 +679,7 @@ namespace ObroVel
 						{
 							byte @out = 0;
 							ConvertBytes( ref @out , this.deviceStatus.updates , ref index );
-							Console.WriteLine( "UPDATE: " + fileType + ":" + endAddress + "-" + (int) ( endAddress + sizeof( byte ) * 8 - 1 ) + " = " + Convert.ToString( @out , 2 ) );
+							Console.WriteLine( "UPDATE: " + fileType + ":" + endAddress + "-" + ( endAddress + sizeof( byte ) * 8 - 1 ) + " = " + Convert.ToString( @out , 2 ) );
 
 							for ( int i = 0 ; i < ( sizeof( byte ) * 8 ) ; i++ )
 								this.UpdateRegisterValue( registerValues , address + (uint) i , ( @out & ( 1 << i ) ) != 0 );
@@ -846,7 +846,7 @@ namespace ObroVel
 				registers[ index ] = value;
 
 			//----- if we aren't referencing the globalRegisters already in this method -----
-			if ( (object) registers != (object) this.globalRegisters )
+			if ( registers != this.globalRegisters )
 			{
 				if ( !globalRegisters.ContainsKey( index ) )
 					globalRegisters.Add( index , value );

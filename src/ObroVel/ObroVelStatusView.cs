@@ -390,7 +390,7 @@ namespace ObroVel
                     // Each key packs two fields: bits 8-15 are the file type and the low byte is
                     // the address. For example, key 0x0305 gives type 3 and address 5. The address
                     // is masked to one byte, so at most 256 addresses per type are reachable.
-                    FileType type = (FileType)(byte)((pair.Key >> 8) & 0xFF);
+                    FileType type = (FileType)((pair.Key >> 8) & 0xFF);
                     int address = (int)(pair.Key & 0xFF);
 
                     switch (type)

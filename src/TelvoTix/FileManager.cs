@@ -705,11 +705,9 @@ namespace TelvoTix
                                     contact.Comment = "";
                                     break;
                                 case EnumContactType.NO_Contact:
-                                    contact.Source = contact.BitAddress;
                                     contact.Source = isFirstScan ? "FIRST SCAN" : contact.BitAddress;
                                     break;
                                 case EnumContactType.NC_Contact:
-                                    contact.Source = contact.BitAddress;
                                     contact.Source = isFirstScan ? "FIRST SCAN" : contact.BitAddress;
                                     break;
                                 case EnumContactType.Compare_Contact:
@@ -733,7 +731,6 @@ namespace TelvoTix
 
                                     break;
                                 case EnumContactType.Output_Contact:
-                                    contact.Destination = contact.BitAddress;
                                     contact.Destination = contact.BitAddress;
                                     break;
                                 case EnumContactType.SendMessage_Contact:
@@ -862,7 +859,7 @@ namespace TelvoTix
 
         public static void LogCrash(Exception e)
         {
-            string loggingPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\SuperLogicProErrorLogs"; ;
+            string loggingPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\SuperLogicProErrorLogs";
 
             if (!Directory.Exists(loggingPath))
                 Directory.CreateDirectory(loggingPath);

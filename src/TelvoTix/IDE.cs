@@ -107,7 +107,7 @@ namespace TelvoTix
         /// Returns the first index where y occurs in x, or -1. Each pass keeps only the offsets
         /// that still match byte i of y.
         /// </summary>
-        public static int StartingIndex<T>(this byte[] x, byte[] y)
+        public static int StartingIndex(this byte[] x, byte[] y)
         {
             var indexes = Enumerable.Range(0, Math.Max(0, x.Length - y.Length + 1));
 

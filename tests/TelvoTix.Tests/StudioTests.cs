@@ -70,9 +70,9 @@ namespace TelvoTix.Tests
         public void StartingIndexFindsTheFirstMatch()
         {
             byte[] data = { 1, 2, 3, 1, 2, 3 };
-            Assert.Equal(1, data.StartingIndex<byte>(new byte[] { 2, 3 }));
-            Assert.Equal(-1, data.StartingIndex<byte>(new byte[] { 3, 2 }));
-            Assert.Equal(-1, new byte[] { 1 }.StartingIndex<byte>(new byte[] { 1, 2, 3 }));
+            Assert.Equal(1, data.StartingIndex(new byte[] { 2, 3 }));
+            Assert.Equal(-1, data.StartingIndex(new byte[] { 3, 2 }));
+            Assert.Equal(-1, new byte[] { 1 }.StartingIndex(new byte[] { 1, 2, 3 }));
         }
     }
 }

@@ -518,7 +518,7 @@ namespace TelvoTix.Studio
             if (node == categoryNodeLadderPrograms)
             {
                 var xProgram = treeNode.Tag as XMLLadderProgram;
-                (treeNode.Tag as XMLLadderProgram).OnAutoRun = OnXMLLadderProgramAutorunChanged;
+                xProgram.OnAutoRun = OnXMLLadderProgramAutorunChanged;
                 treeNode.ContextMenuStrip = obroVelLadderContextMenuStrip;
                 FontStyle style = (xProgram.AutoRun) ? (FontStyle.Bold) : (FontStyle.Regular);
                 treeNode.NodeFont = new Font(explorerTreeView.Font, style);
