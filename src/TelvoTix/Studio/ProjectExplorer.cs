@@ -696,7 +696,7 @@ namespace TelvoTix.Studio
 
                 importWindow.Show(MainForm.Instance.dockPanel, DockState.Float);
             }
-            else if (string.Compare(ext, ".prg", true) == 0)
+            else if (string.Compare(ext, FileManager.SUPER_LOGIC_EXT, true) == 0)
             {
                 List<DebugLocator> logMessages = new List<DebugLocator>();
                 XMLLadderProgram loadedProgram = FileManager.LoadLegacyLadder(fileName, logMessages);
